@@ -10,11 +10,12 @@ public class ActionsHandler : MonoBehaviour {
 	
     public GameObject TapToFlapMenu;
     public GameObject PauseMenu;
+    public GameObject FinalDialog;
 
 	void Start() {
         // GameObject.Find only returns active objects, so the dialog is hidden only if it starts
         // active; a missing one is skipped.
-        GameObject FinalDialog = GameObject.Find("FinalDialog");
+        FinalDialog = GameObject.Find("FinalDialog");
         if (FinalDialog != null) {
             FinalDialog.SetActive(false);
         }
@@ -69,7 +70,9 @@ public class ActionsHandler : MonoBehaviour {
         GameObject player = GameObject.FindGameObjectWithTag("Bird");
 
         BlindBirdController blindController = player.GetComponent<BlindBirdController>();
-        blindController.enabled = false;
+        if (blindController) {
+            blindController.enabled = false;
+        }
 
         //Show paused menu
         CompleteLevelMenu paused = PauseMenu.GetComponent<CompleteLevelMenu>();
@@ -92,6 +95,6 @@ public class ActionsHandler : MonoBehaviour {
     }
 
     public void goToMenu() {
-        Application.LoadLevel("");
+        Application.LoadLevel(gameObject.GetComponent<LevelData>().MenuSceneName);
     }
 }

@@ -63,6 +63,7 @@ public class IntializationsManager : MonoBehaviour {
 		}
 
 		RequestInterstitial();
+		RequestBanner();
 
 
 	}

@@ -93,7 +93,7 @@ public class RotateTheGear : MonoBehaviour {
                         }
                         else if (ld.MenuSceneName == "HalloweenMenu")
                         {
-							GameObject finalDialog = GameObject.Find("FinalDialog");
+							GameObject finalDialog = GameObject.Find("LevelManager").GetComponent<ActionsHandler>().FinalDialog;
 							if(finalDialog!= null)
 							{
 								finalDialog.SetActive(true);
