@@ -52,16 +52,17 @@ public static class Game {
                 else output.WriteLine("unknown key: " + rest);
                 break;
             case "click":
-                Button button = Named(rest, true) == null ? null : Named(rest, true).GetComponent<Button>();
+                GameObject pressed = GameObject.Find(rest);
+                Button button = pressed == null ? null : pressed.GetComponent<Button>();
                 if (button == null) output.WriteLine("no button named " + rest);
                 else if (!button.interactable) output.WriteLine(rest + " is not interactable");
                 else button.onClick.Invoke();
                 Frame();
                 break;
             case "hit":
-                GameObject bird = GameObject.FindGameObjectWithTag("Bird");
-                if (bird == null || Named(rest, true) == null) output.WriteLine("no bird or no object named " + rest);
-                else Engine.Contact(bird, Named(rest, true));
+                GameObject bird = GameObject.FindGameObjectWithTag("Bird"), met = GameObject.Find(rest);
+                if (bird == null || met == null) output.WriteLine("no bird or no object named " + rest);
+                else Engine.Contact(bird, met);
                 Frame();
                 break;
             case "load":
@@ -88,13 +89,9 @@ public static class Game {
         return new[] { new Touch { phase = phase, position = new Vector2(x, y), deltaPosition = new Vector2(dx, 0), deltaTime = FrameTime } };
     }
 
-    // The named object of the scene, an active one first.
-    static GameObject Named(string name, bool activeOnly = false) {
-        return Engine.Objects.Where(g => g.name == name && (g.activeInHierarchy || !activeOnly)).OrderBy(g => !g.activeInHierarchy).FirstOrDefault();
-    }
-
+    // The named object of the scene, an active one first, as the player may look at a hidden one.
     static void Show(string name) {
-        GameObject shown = Named(name);
+        GameObject shown = Engine.Objects.Where(g => g.name == name).OrderBy(g => !g.activeInHierarchy).FirstOrDefault();
         if (shown == null) {
             output.WriteLine("no object named " + name);
             return;
