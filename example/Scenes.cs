@@ -112,7 +112,8 @@ public static class Scenes {
         Collider(Obj("Bricks", 0, -4.5f, null, "Bricks"), false);
         Collider(Obj("Topfloor", 0, 5, null, "Topfloor"), false);
         Obj("Animal", 20, -4, null, "Animals").AddComponent<Animator>();
-        Obj("FinalDialog");
+        actions.FinalDialog = Obj("FinalDialog");
+        actions.FinalDialog.SetActive(false);
         Obj("RopeMark", 0, -2).AddComponent<StopRopeMovement>();
 
         GameObject chain = Obj("Chain", 14, 4);

@@ -13,9 +13,11 @@ public class ActionsHandler : MonoBehaviour {
     public GameObject FinalDialog;
 
 	void Start() {
-        // GameObject.Find only returns active objects, so the dialog is hidden only if it starts
-        // active; a missing one is skipped.
-        FinalDialog = GameObject.Find("FinalDialog");
+        // A dialog set in the inspector is kept, so it may start inactive; else GameObject.Find,
+        // which only returns active objects, looks it up. A missing one is skipped.
+        if (FinalDialog == null) {
+            FinalDialog = GameObject.Find("FinalDialog");
+        }
         if (FinalDialog != null) {
             FinalDialog.SetActive(false);
         }

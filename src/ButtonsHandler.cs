@@ -79,7 +79,7 @@ public class ButtonsHandler : MonoBehaviour {
             }
         }
         else { /// We're not touching the button
-            guiTexture.texture = normalTex;
+            guiTexture.texture = buttonData.isDisabled ? buttonData.Disbaled : normalTex;
         }
 
         return false;

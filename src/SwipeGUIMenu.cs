@@ -162,7 +162,7 @@ public class SwipeGUIMenu: MonoBehaviour
 			
 		 // derreceing all the right one side * width 
 		  
-		  menuitem.pixelInset= new Rect(x+spaceMenuItems,baseLineY, menuItem_Width , menuItem_Height);
+		  menuitem.pixelInset= new Rect(x,baseLineY, menuItem_Width , menuItem_Height);
 		}
 		
 		x=-(menuItem_Width/2);

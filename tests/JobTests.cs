@@ -316,6 +316,7 @@ public class JobTests {
         string disabled = Play("tap 50 670", "show TouchPauseButton");
         Assert.Contains("texture=PauseDisabled", disabled);
         Assert.DoesNotContain("[audio]", disabled);
+        Assert.Contains("texture=PauseDisabled", Play("tap 600 300", "show TouchPauseButton"));
     }
 
     [Fact]
