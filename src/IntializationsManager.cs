@@ -27,11 +27,11 @@ public class IntializationsManager : MonoBehaviour {
 
 	void Awake()
 	{
-		GameObject birdSpawned = Instantiate(BlindBird, new Vector3(-4f, 3.95f ,-1f), Quaternion.identity) as GameObject;
+		Instantiate(BlindBird, new Vector3(-4f, 3.95f ,-1f), Quaternion.identity);
 
-		GameObject gearSpawned = Instantiate(Gear, new Vector3(-6.05f, -2.39f ,-0.15f), Quaternion.identity) as GameObject;
+		Instantiate(Gear, new Vector3(-6.05f, -2.39f ,-0.15f), Quaternion.identity);
 
-		GameObject levelSpawned = Instantiate(LevelGUI, new Vector3(0f, 0f ,0f), Quaternion.identity) as GameObject;
+		Instantiate(LevelGUI, new Vector3(0f, 0f ,0f), Quaternion.identity);
 	}
 	void Start () {
 
