@@ -116,8 +116,7 @@ public class BlindBirdController : MonoBehaviour {
             Rigidbody2D rbody = gameObject.GetComponent<Rigidbody2D>();
             rbody.isKinematic = true;
 
-            BlindBirdController blindController = gameObject.GetComponent<BlindBirdController>();
-            blindController.enabled = false;
+            enabled = false;
         }
         else {
             if (isTapToFlapShown) {

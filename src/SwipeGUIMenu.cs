@@ -192,10 +192,9 @@ public class SwipeGUIMenu: MonoBehaviour
 				
 				// load and enable disable the current 
 				Application.LoadLevel(Menus[CurrentFocusedMenuItem]);
-				SwipeGUIMenu _Script = gameObject.GetComponent<SwipeGUIMenu>();
 				// While disabled, Update takes no more touches before the new scene replaces this
 				// one.
-				_Script.enabled=false;
+				enabled=false;
 				}
 			}
 	}
