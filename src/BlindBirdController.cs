@@ -183,9 +183,9 @@ public class BlindBirdController : MonoBehaviour {
         }
 
 		// Any counted collision removes the in-level GUI tagged LevelGUI before the failure menu.
-		GameObject mainSystem = GameObject.FindGameObjectWithTag("LevelGUI");
-		if (mainSystem != null) {
-			Destroy (mainSystem);
+		GameObject levelGui = GameObject.FindGameObjectWithTag("LevelGUI");
+		if (levelGui != null) {
+			Destroy (levelGui);
 		}
 
         Do_Animation(BirdState.Die);

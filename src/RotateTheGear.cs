@@ -128,9 +128,9 @@ public class RotateTheGear : MonoBehaviour {
 				iTween.MoveTo(birdObject,iTween.Hash("x",Cage.transform.position.x - 2, "y" ,birdObject.transform.position.y, "time",1.5f, "easetype", "linear"));
 
 
-				FlyTheBird flyJaliedBird  = Cage.GetComponent<FlyTheBird>();
+				FlyTheBird flyTheBird  = Cage.GetComponent<FlyTheBird>();
 
-				flyJaliedBird.FlyTheJailedBird();
+				flyTheBird.FlyTheJailedBird();
 
 
 				//Play FIreWorks

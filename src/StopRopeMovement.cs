@@ -28,20 +28,20 @@ void Start ()
 				// step.
 				if(!isRopeArrived)
 				{
-				FollowObject classToDisable = rope.GetComponent<FollowObject>();
-				classToDisable.enabled = false;
-				classToDisable = gear.GetComponent<FollowObject>();
-				classToDisable.enabled=false;
+				FollowObject follower = rope.GetComponent<FollowObject>();
+				follower.enabled = false;
+				follower = gear.GetComponent<FollowObject>();
+				follower.enabled=false;
 				isRopeArrived = true;
 				}
 		}
 		
 	else if (ropeHandPositionX< gameObject.transform.position.x && isRopeArrived)//retrieve it back
 		{
-				FollowObject classToDisable = rope.GetComponent<FollowObject>();
-				classToDisable.enabled = true;
-				classToDisable = gear.GetComponent<FollowObject>();
-				classToDisable.enabled=true;
+				FollowObject follower = rope.GetComponent<FollowObject>();
+				follower.enabled = true;
+				follower = gear.GetComponent<FollowObject>();
+				follower.enabled=true;
 				isRopeArrived = false;
 		}
 		

@@ -81,8 +81,8 @@ public class SwipeGUIMenu: MonoBehaviour
 			{
 				// Index 1 needs a second AudioSource on the object; the first one plays the swipe
 				// sound.
-				AudioSource ss = GetComponents<AudioSource>()[1];
-				ss.Play();
+				AudioSource clickSound = GetComponents<AudioSource>()[1];
+				clickSound.Play();
 				isClicked = true;
 			}
 			PlaceMenuItems();
@@ -99,8 +99,8 @@ public class SwipeGUIMenu: MonoBehaviour
 			return;
 		else if(firstTouch.phase == TouchPhase.Moved && TouchedBegan )
 		{	
-			AudioSource ss = GetComponent<AudioSource>();
-				ss.Play();
+			AudioSource swipeSound = GetComponent<AudioSource>();
+				swipeSound.Play();
 				TouchedBegan = false;
 			
 		}
