@@ -1,6 +1,6 @@
 /*
- * One test a job of the scripts, driven through the start's scenes and commands as a player
- * would, then the rules the jobs rest on. The engine stand-in is static, so tests run one at a time.
+ * Plays the game through the start's scenes and commands as a player would, then checks the rules
+ * its menus and levels rest on. The engine stand-in is static, so tests run one at a time.
  */
 using System;
 using System.IO;
@@ -11,11 +11,11 @@ using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
-public class JobTests {
+public class GameTests {
     readonly string prefsFile = Path.Combine(Path.GetTempPath(), "prefs-" + Guid.NewGuid() + ".txt");
     StringWriter output;
 
-    public JobTests() {
+    public GameTests() {
         Screen.height = 720;
         Start();
     }
